@@ -1,0 +1,8 @@
+using UnityEngine;
+
+/// <summary>
+/// Empty component; adding it to an object gives it no behaviour.
+/// </summary>
+public class J_EasyTouchTemplate : MonoBehaviour 
+{
+}
