@@ -103,6 +103,7 @@ public class control : MonoBehaviour
 	void Start ()
 	{
 		motherBall = GameObject.Find ("Sphere_motherBall");
+		motherBallLine = (LineRenderer)motherBall.GetComponent ("LineRenderer");
 		Ball_1 = GameObject.Find ("Sphere_earth");
 		Ball_2 = GameObject.Find ("Sphere_jupiter");
 		Ball_3 = GameObject.Find ("Sphere_mars");
