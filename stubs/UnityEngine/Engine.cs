@@ -91,13 +91,9 @@ namespace UnityEngine
 					behaviour.Call ("Start", null);
 				}
 			}
-			foreach (MonoBehaviour behaviour in All<MonoBehaviour> ()) {
-				behaviour.Call ("FixedUpdate", null);
-			}
+			SendAll ("FixedUpdate");
 			Physics ();
-			foreach (MonoBehaviour behaviour in All<MonoBehaviour> ()) {
-				behaviour.Call ("Update", null);
-			}
+			SendAll ("Update");
 			foreach (Due due in TakeDue (invokes)) {
 				((MonoBehaviour)due.target).Call (due.method, null);
 			}
@@ -107,13 +103,18 @@ namespace UnityEngine
 			// A click or a drag is an event pass of its own; the repaint pass after it shows what it changed.
 			for (int pass = click != null || slider.HasValue ? 2 : 1; pass > 0; pass--) {
 				Drawn.Clear ();
-				foreach (MonoBehaviour behaviour in All<MonoBehaviour> ()) {
-					behaviour.Call ("OnGUI", null);
-				}
+				SendAll ("OnGUI");
 				click = null;
 				slider = null;
 			}
 			pressed.Clear ();
+		}
+
+		static void SendAll (string methodName)
+		{
+			foreach (MonoBehaviour behaviour in All<MonoBehaviour> ()) {
+				behaviour.Call (methodName, null);
+			}
 		}
 
 		static List<Due> TakeDue (List<Due> list)
