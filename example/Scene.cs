@@ -25,7 +25,7 @@ public static class Scene
 		camera.AddComponent<Camera> ();
 		camera.AddComponent<AudioSource> ();
 		// The strength the shoot button gives at the default slider: Earth reaches the wormhole.
-		camera.AddComponent<control> ().factVelocity = 4;
+		camera.AddComponent<control> ().factVelocity = 3.6f;
 		camera.AddComponent<BilliardsJoystickEvent> ();
 		
 		string[] names = { "earth", "jupiter", "mars", "mercury", "neptune", "saturn", "uranus", "ven" };

@@ -61,6 +61,7 @@ public class ball : MonoBehaviour
 			// A ball that falls below -50 is put back near the table centre instead of being lost.
 			if(transform.position.y < -50){
 				transform.position = new Vector3(0,2,0);
+				rigidbody.velocity = new Vector3 (0, 0, 0);
 			}
 			if (isRotate) {
 				transform.Rotate (0, -25 * Time.deltaTime, 0, Space.Self);

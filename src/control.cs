@@ -124,7 +124,8 @@ public class control : MonoBehaviour
 	void Update ()
 	{
 		if(!hitFlag){
-			audio.Play ();
+			if(!audio.isPlaying)
+				audio.Play ();
 			
 			Component theComponent = GetComponent("BilliardsJoystickEvent");
 			// Reads the joystick axes through reflection by component name, so
@@ -194,8 +195,10 @@ public class control : MonoBehaviour
 		if (!hitFlag && isStop && gameResult == 0) {
 			
 			Vector3 giveForceDirection  = transform.TransformDirection (Vector3.forward);
-			// Flattened so the shot stays on the table plane whatever the camera pitch.
+			// Flattened and renormalized so the shot stays on the table plane, as strong whatever the
+			// camera pitch.
 			giveForceDirection.y = 0;
+			giveForceDirection = Vector3.Normalize (giveForceDirection);
 			
 			
 			motherBall.rigidbody.AddForce (giveForceDirection * vSliderValue * factVelocity);
@@ -209,8 +212,8 @@ public class control : MonoBehaviour
 			// Polls for all balls stopping, first after oneTurnTime seconds.
 			Invoke ("checkStop", oneTurnTime);
 			
-			// Shot count is checked against hitCntMax in FixedUpdate; the loss triggers only once
-			// it exceeds 45.
+			// Shot count is checked against hitCntMax in FixedUpdate; the loss triggers once the
+			// 45th shot has settled.
 			hitCnt++;
 		}
 	}
@@ -269,7 +272,7 @@ public class control : MonoBehaviour
 			gameIsStop = 1; // gameIsStop
 		}
 		
-		if (hitCnt > hitCntMax) {
+		if (hitCnt >= hitCntMax && isStop) {
 			gameResult = 2; // You lost!
 			gameIsStop = 1; // gameIsStop
 		}
@@ -404,11 +407,10 @@ public class control : MonoBehaviour
 			}
 			
 			GUI.TextField(LayoutConfigTutorial,currentTutorialStep);
-			// Shows the Next button through step 4; pressing it there sets step 5 which is reset
-			// to 0, so step 5's text is never displayed.
-			if(tutorialStep!=5 && GUI.Button(LayoutConfigTutorialNext, ">>>")){
+			// Next moves through the five steps; pressing it on step 5 closes the tutorial.
+			if(GUI.Button(LayoutConfigTutorialNext, ">>>")){
 				tutorialStep++;
-				if(tutorialStep==5)
+				if(tutorialStep==6)
 					tutorialStep=0;
 			}
 		}
@@ -439,8 +441,9 @@ public class control : MonoBehaviour
 	public void LineRender(){
 		Vector3 xy = new Vector3 (0, 0, 0);
 		Vector3 normalized1 = Vector3.Normalize (motherBall.transform.position - this.gameObject.transform.position);
-		xy = motherBall.transform.position + normalized1;
+		xy = normalized1;
 		xy *= 5;
+		xy += motherBall.transform.position;
 		
 		
 		motherBallLine.SetPosition(0, motherBall.transform.position);

@@ -58,6 +58,7 @@ public class wormHole : MonoBehaviour
 			audio.Play ();
 			// The line is hidden after 20 seconds; a new potted ball re-enables it and moves it to
 			// that ball.
+			CancelInvoke("LineUnRender");
 			Invoke("LineUnRender",20);
 			ShowWhoIsInHole();
 		}
@@ -66,6 +67,7 @@ public class wormHole : MonoBehaviour
 	public void ShowWhoIsInHole(){
 		((control)camara.GetComponent(typeof(control))).strShowWhoIsInHole = ((ball)collisionBall.gameObject.GetComponent(typeof(ball))).myname + " in order";
 		// Name banner is cleared after 5 seconds.
+		CancelInvoke("NotShowWhoIsInHole");
 		Invoke("NotShowWhoIsInHole",5);
 	}
 	

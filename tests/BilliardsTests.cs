@@ -188,6 +188,13 @@ public class ShotTests : SceneTest
 	}
 	
 	[Fact]
+	public void CameraSoundPlaysThroughBetweenShots ()
+	{
+		Engine.Run (1);
+		Assert.True (Find ("Main Camera").audio.time > 0.9f);
+	}
+	
+	[Fact]
 	public void TurnGoesOnWhileAPlanetStillRolls ()
 	{
 		Fire ();
@@ -306,17 +313,14 @@ public class GameTests : SceneTest
 	}
 	
 	[Fact]
-	public void FortySixthShotLoses ()
+	public void FortyFifthShotLosesOnceItSettles ()
 	{
 		Game.hitCnt = 44;
 		Fire ();
 		Engine.Frame ();
 		Assert.False (Game.showMenu);
-		Scene.Build ();
-		Engine.Frame ();
-		Game.hitCnt = 45;
-		Fire ();
-		Engine.Frame ();
+		Find ("Sphere_motherBall").rigidbody.velocity = new Vector3 (0, 0, 0);
+		Engine.Run (1.1f);
 		Assert.True (Game.showMenu);
 		Assert.Equal (0, Game.hitCnt);
 	}
@@ -345,7 +349,7 @@ public class GameTests : SceneTest
 		Assert.DoesNotContain ("[Replay]", Engine.Drawn);
 		Click ("Menu");
 		Click ("Tutorial");
-		for (int step = 1; step <= 4; step++) {
+		for (int step = 1; step <= 5; step++) {
 			Assert.Contains (Engine.Drawn, line => line.StartsWith ("|" + step + "."));
 			Click (">>>");
 		}

@@ -75,15 +75,19 @@ namespace UnityEngine
 		public float volume = 1;
 		public bool loop;
 		public bool isPlaying { get; private set; }
+		/// <summary>Seconds played since Play; the engine moves it on each frame while playing.</summary>
+		public float time;
 
 		public void Play ()
 		{
 			isPlaying = true;
+			time = 0;
 		}
 
 		public void Stop ()
 		{
 			isPlaying = false;
+			time = 0;
 		}
 	}
 

@@ -108,6 +108,9 @@ namespace UnityEngine
 				slider = null;
 			}
 			pressed.Clear ();
+			foreach (AudioSource source in All<AudioSource> ()) {
+				source.time += source.isPlaying ? Time.deltaTime : 0;
+			}
 		}
 
 		static void SendAll (string methodName)

@@ -120,6 +120,11 @@ namespace UnityEngine
 			Engine.invokes.Add (new Engine.Due (this, methodName, Time.time + time));
 		}
 
+		public void CancelInvoke (string methodName)
+		{
+			Engine.invokes.RemoveAll (due => due.target == this && due.method == methodName);
+		}
+
 		public static void print (object message)
 		{
 			System.Console.WriteLine (message);
