@@ -18,7 +18,7 @@ public class ball : MonoBehaviour
 	
 	private GameObject sun;	
 	private Vector3 originalPosition;
-	private Vector3 lastPostion;
+	private Vector3 lastPosition;
 	
 	private float FactorSpeed = 0.5f;
 	
@@ -37,7 +37,7 @@ public class ball : MonoBehaviour
 		rigidbody.mass=1;
 		rigidbody.drag=0.05f;
 		
-		lastPostion = transform.position;
+		lastPosition = transform.position;
 		// Saved so init can put the ball back on replay.
 		originalPosition = transform.position;
 		sun = GameObject.Find ("O_sun");		
@@ -82,14 +82,14 @@ public class ball : MonoBehaviour
 		
 			// Recorded every physics tick; IsStop compares against this, so it only reports true
 			// when nothing moved since the last tick.
-			lastPostion = transform.position;
+			lastPosition = transform.position;
 			
 		}
 	}
 	
 	public bool IsStop(){
 		// Exact vector equality, so even tiny drift counts as still moving.
-		if (this.lastPostion == this.transform.position) {
+		if (this.lastPosition == this.transform.position) {
 			return true; }
 		else {
 			return false; }

@@ -9,8 +9,8 @@ public class bombScript : MonoBehaviour
 	/// </summary>
 	void OnCollisionEnter ()
 	{
-		GameObject EX= (GameObject)Instantiate(bomb, transform.position, transform.rotation);
-		Destroy(EX.gameObject,2);
+		GameObject explosion= (GameObject)Instantiate(bomb, transform.position, transform.rotation);
+		Destroy(explosion.gameObject,2);
 	}
 		
 }

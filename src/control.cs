@@ -130,11 +130,11 @@ public class control : MonoBehaviour
 			Component theComponent = GetComponent("BilliardsJoystickEvent");
 			// Reads the joystick axes through reflection by component name, so
 			// BilliardsJoystickEvent must exist on this object with float fields x and y.
-			System.Reflection.FieldInfo unityPropInfo = theComponent.GetType().GetField("x");
-			float x = (float)unityPropInfo.GetValue(theComponent);
+			System.Reflection.FieldInfo xField = theComponent.GetType().GetField("x");
+			float x = (float)xField.GetValue(theComponent);
 			
-			System.Reflection.FieldInfo unityPropInfo2 = theComponent.GetType().GetField("y");
-			float y = (float)unityPropInfo2.GetValue(theComponent);
+			System.Reflection.FieldInfo yField = theComponent.GetType().GetField("y");
+			float y = (float)yField.GetValue(theComponent);
 			
 			
 			
@@ -152,16 +152,16 @@ public class control : MonoBehaviour
 			
 			
 			
-			Vector3 Vec_CarerraToBall = transform.position - motherBall.transform.position;
+			Vector3 Vec_CameraToBall = transform.position - motherBall.transform.position;
 			Vector3 vecRefer = Vector3.up;
 			
-			float angleCarerraToBall = Vector3.Angle (Vec_CarerraToBall, vecRefer);
+			float angleCameraToBall = Vector3.Angle (Vec_CameraToBall, vecRefer);
 			
 			// Keeps the camera between 30 and 80 degrees from straight up; beyond that it may only
 			// tilt back toward the range.
-			if ((angleCarerraToBall > 30 && angleCarerraToBall < 80) ||
-				(angleCarerraToBall <= 30 && y < 0) ||
-				(angleCarerraToBall >= 80 && y > 0)) {
+			if ((angleCameraToBall > 30 && angleCameraToBall < 80) ||
+				(angleCameraToBall <= 30 && y < 0) ||
+				(angleCameraToBall >= 80 && y > 0)) {
 				
 				transform.RotateAround (//"rotate around" method
 				        motherBall.transform.position, 				//1.around who
@@ -171,13 +171,13 @@ public class control : MonoBehaviour
 			}
 			
 			
-			float tmpLen = Vec_CarerraToBall.magnitude;
+			float distanceToBall = Vec_CameraToBall.magnitude;
 			// Zoom keeps the camera between 5 and 40 units from the cue ball.
-			if (IsGoNear && (tmpLen > 5)) {
+			if (IsGoNear && (distanceToBall > 5)) {
 				transform.Translate (Vector3.forward * Time.deltaTime * 20);
 			}
 
-			if (IsGoFar && (tmpLen < 40)) {
+			if (IsGoFar && (distanceToBall < 40)) {
 				transform.Translate (-Vector3.forward * Time.deltaTime * 20);
 			}
 
@@ -311,13 +311,13 @@ public class control : MonoBehaviour
 			
 			initBgSound ();
 			
-			initDate ();
+			initData ();
 			showMenu = true;
 		} else if (gameResult == 2) {
 			
 			initBgSound ();
 			
-			initDate ();
+			initData ();
 			showMenu = true;
 		}
 			
@@ -376,7 +376,7 @@ public class control : MonoBehaviour
 			
 			if(GUI.Button(LayoutConfigMenuBoxButton2, "Replay")){
 				
-				initDate();
+				initData();
 				initBallPos();
 				showMenu=false;
 				gameIsStop = 0;
@@ -497,7 +497,7 @@ public class control : MonoBehaviour
 	/// Clearing the music flags here lets initBgSound and the warning tracks fire again in the next
 	/// game.
 	/// </summary>
-	public void initDate(){
+	public void initData(){
 				
 		hitFlag = false;
 		isStop  = true;

@@ -11,7 +11,7 @@ public class wormHole : MonoBehaviour
 	
 	
 	private GameObject sun;
-	private GameObject camara;
+	private GameObject mainCamera;
 	private LineRenderer wormHoleLine;
 	private Collision collisionBall;
 	
@@ -21,7 +21,7 @@ public class wormHole : MonoBehaviour
 	{
 		GameObject EX = (GameObject)Instantiate (halo, transform.position, transform.rotation);
 		sun = GameObject.Find ("O_sun");
-		camara = GameObject.Find("Main Camera");
+		mainCamera = GameObject.Find("Main Camera");
 		wormHoleLine = (LineRenderer)GameObject.Find ("O_line").GetComponent ("LineRenderer");
 		wormHoleLine.SetVertexCount(2);
 		wormHoleLine.SetWidth(3,1);
@@ -53,7 +53,7 @@ public class wormHole : MonoBehaviour
 			
 			((ball)collision.gameObject.GetComponent(typeof(ball))).isInTheHole = true;
 			wormHoleLine.enabled = true;
-			((control)camara.GetComponent(typeof(control))).inHoleCnt++;
+			((control)mainCamera.GetComponent(typeof(control))).inHoleCnt++;
 			audio.volume = 0.3f;
 			audio.Play ();
 			// The line is hidden after 20 seconds; a new potted ball re-enables it and moves it to
@@ -65,14 +65,14 @@ public class wormHole : MonoBehaviour
 	}
 	
 	public void ShowWhoIsInHole(){
-		((control)camara.GetComponent(typeof(control))).strShowWhoIsInHole = ((ball)collisionBall.gameObject.GetComponent(typeof(ball))).myname + " in order";
+		((control)mainCamera.GetComponent(typeof(control))).strShowWhoIsInHole = ((ball)collisionBall.gameObject.GetComponent(typeof(ball))).myname + " in order";
 		// Name banner is cleared after 5 seconds.
 		CancelInvoke("NotShowWhoIsInHole");
 		Invoke("NotShowWhoIsInHole",5);
 	}
 	
 	public void NotShowWhoIsInHole(){
-		((control)camara.GetComponent(typeof(control))).strShowWhoIsInHole = string.Empty;
+		((control)mainCamera.GetComponent(typeof(control))).strShowWhoIsInHole = string.Empty;
 	}
 
 	
