@@ -113,7 +113,7 @@ public class ball : MonoBehaviour
 	/// Resets the ball to its start position and clears the potted/orbit state for a new game.
 	/// </summary>
 	public void init(){
-		transform.gameObject.transform.rigidbody.velocity = new Vector3 (0, 0, 0);
+		rigidbody.velocity = new Vector3 (0, 0, 0);
 		transform.position = originalPosition; 
 		isRotate = false;
 		isInTheHole = false;

@@ -10,7 +10,7 @@ public class bombScript : MonoBehaviour
 	void OnCollisionEnter ()
 	{
 		GameObject explosion= (GameObject)Instantiate(bomb, transform.position, transform.rotation);
-		Destroy(explosion.gameObject,2);
+		Destroy(explosion,2);
 	}
 		
 }

@@ -153,9 +153,8 @@ public class control : MonoBehaviour
 			
 			
 			Vector3 Vec_CameraToBall = transform.position - motherBall.transform.position;
-			Vector3 vecRefer = Vector3.up;
 			
-			float angleCameraToBall = Vector3.Angle (Vec_CameraToBall, vecRefer);
+			float angleCameraToBall = Vector3.Angle (Vec_CameraToBall, Vector3.up);
 			
 			// Keeps the camera between 30 and 80 degrees from straight up; beyond that it may only
 			// tilt back toward the range.
@@ -439,15 +438,13 @@ public class control : MonoBehaviour
 	}
 	
 	public void LineRender(){
-		Vector3 xy = new Vector3 (0, 0, 0);
-		Vector3 normalized1 = Vector3.Normalize (motherBall.transform.position - this.gameObject.transform.position);
-		xy = normalized1;
-		xy *= 5;
-		xy += motherBall.transform.position;
+		Vector3 lineEnd = Vector3.Normalize (motherBall.transform.position - transform.position);
+		lineEnd *= 5;
+		lineEnd += motherBall.transform.position;
 		
 		
 		motherBallLine.SetPosition(0, motherBall.transform.position);
-		motherBallLine.SetPosition(1, xy);
+		motherBallLine.SetPosition(1, lineEnd);
 	}
 
 	

@@ -19,7 +19,7 @@ public class wormHole : MonoBehaviour
 	// Use this for initialization
 	void Start ()
 	{
-		GameObject EX = (GameObject)Instantiate (halo, transform.position, transform.rotation);
+		Instantiate (halo, transform.position, transform.rotation);
 		sun = GameObject.Find ("O_sun");
 		mainCamera = GameObject.Find("Main Camera");
 		wormHoleLine = (LineRenderer)GameObject.Find ("O_line").GetComponent ("LineRenderer");
